@@ -190,9 +190,8 @@ namespace DragDropGridToTreeView
             Control source = e.Options.Source as Control;
             if (e.Options.Status == DragStatus.DropDestinationQuery)
             {
-                if (targetItem != source)
+                if (targetItem != null && targetItem != source)
                 {
-                    // If the destination is not a RadTreeViewItem, targetItem is null here.
                     var model = targetItem.DataContext as OrganisationModel;
                     bool allow = model != null;
 

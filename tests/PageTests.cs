@@ -92,16 +92,14 @@ namespace DragDropGridToTreeView.Tests
         }
 
         [Fact]
-        public void DropOnATreesEmptyAreaIsReportedToThePage()
+        public void DropOnATreesEmptyAreaIsRefused()
         {
             string before = this.Trees();
 
             string error = this.ErrorWritten(() => RadDragAndDropManager.Drag(this.Node("Person 1.1 A.ORG"), this.Named<RadTreeView>("treeViewA")));
 
             Assert.Equal(before, this.Trees());
-            Assert.StartsWith(
-                "Uncaught Error: Unhandled Error in Silverlight 2 Application Object reference not set to an instance of an object.   at DragDropGridToTreeView.Page.OnOrganisationTreeDropQuery",
-                error);
+            Assert.Equal("", error);
         }
 
         [Fact]
